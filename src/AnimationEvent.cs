@@ -17,6 +17,8 @@ public class AnimationEvent : MonoBehaviour
     public Button okButton;
     public GameObject score;
 
+    Vector3 titleStart;
+
     public void Fail()
     {
         audioSource.PlayOneShot(fail);
@@ -44,6 +46,7 @@ public class AnimationEvent : MonoBehaviour
     public void Tap()
     {
         audioSource.PlayOneShot(tap, 0.4f);
+        titleStart = title.position;
         // Shakes the title every 0.15 s until StopShaking cancels it at 0.45 s, about three or
         // four nudges.
         InvokeRepeating("Shake", 0f, 0.15f);
@@ -51,12 +54,13 @@ public class AnimationEvent : MonoBehaviour
     }
     void Shake()
     {
-        // Offsets accumulate and are never undone, so the title drifts from its start.
-        title.position += (Vector3)Random.insideUnitCircle * 5f;
+        // Each offset is taken from where the title started, so it never drifts.
+        title.position = titleStart + (Vector3)Random.insideUnitCircle * 5f;
     }
     void StopShaking()
     {
         CancelInvoke("Shake");
+        title.position = titleStart;
     }
     
     public void LoadScene()

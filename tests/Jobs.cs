@@ -49,10 +49,11 @@ public class Jobs
     public void MenuPlay() => Has(Run("Menu Play", "Fader LoadScene"), "Menu 0 0 False", "Fader plays FadeOut", "Hammer 0 0");
 
     [Fact]
-    public void TitleShakes()
+    public void TitleShakesAndComesBack()
     {
         Has(Run("Title Tap"), "Title plays tap at 0.4");
         Assert.DoesNotContain("Title 0 0", Run("wait 0.02"));
+        Has(Run("wait 1"), "Title 0 0");
     }
 
     [Fact]
