@@ -61,7 +61,6 @@ public static class Program
         h.audioSource = hammer.AddComponent<AudioSource>();
         h.hammer = hammer.AddComponent<Animator>();
         h.hammer.speedParameter = "Direction";
-        h.hammer.SetFloat("Direction", 0);
         h.go0 = Part("Head", h.transform);
         h.go1 = Part("Handle", h.transform);
         h.go0.transform.eulerAngles = new Vector3(0, 0, 325);

@@ -205,7 +205,7 @@ public class Animator : Behaviour
 {
     public float speed = 1;
     public string speedParameter; // the float that the controller names as speed multiplier
-    float normalizedTime, multiplier = 1;
+    float normalizedTime, multiplier;
 
     public void Play(string state, int layer = 0, float normalizedTime = 0)
     {
@@ -220,7 +220,7 @@ public class Animator : Behaviour
 
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new(normalizedTime);
 
-    internal override void Frame() => normalizedTime = Math.Clamp(normalizedTime + Time.deltaTime * speed * multiplier, 0, 1);
+    internal override void Frame() => normalizedTime = Math.Clamp(normalizedTime + Time.deltaTime * speed * (speedParameter == null ? 1 : multiplier), 0, 1);
 }
 
 public static class Time
