@@ -30,7 +30,7 @@ public static class Program
         if (words[0] == "tap") Engine.Frame(true);
         else if (words.Length < 2) { }
         else if (words[0] == "wait")
-            for (var i = Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / 0.02f); i > 0; i--) Engine.Frame();
+            for (var i = Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Engine.frameSeconds); i > 0; i--) Engine.Frame();
         else if (words[0] == "ad") Advertisement.End(Enum.Parse<ShowResult>(words[1]));
         else if (GameObject.Find(words[0]) is { } target) target.SendMessage(words[1]);
         else Console.WriteLine("no active object is named " + words[0]);

@@ -11,11 +11,12 @@ public static class Engine
 {
     public static List<GameObject> objects = new();
     public static List<Action> scenes = new();
+    public const float frameSeconds = 0.02f;
 
     public static void Frame(bool tap = false)
     {
         Input.tap = tap;
-        Time.deltaTime = 0.02f * Time.timeScale;
+        Time.deltaTime = frameSeconds * Time.timeScale;
         Time.time += Time.deltaTime;
         foreach (var g in objects.ToArray())
             foreach (var c in g.components.ToArray())
