@@ -55,8 +55,7 @@ public class Hammer : MonoBehaviour
         // Creates the persistent DDOL holder only once; later loads reuse the surviving one.
         if (GameObject.Find("DontDestroyOnLoad") == null)
         {
-            GameObject DontDestoryOnLoad = new GameObject("DontDestroyOnLoad");
-            DontDestoryOnLoad.AddComponent<DDOL>();
+            new GameObject("DontDestroyOnLoad").AddComponent<DDOL>();
         }
 
         ddol = GameObject.Find("DontDestroyOnLoad").GetComponent<DDOL>();
