@@ -15,10 +15,8 @@ public class DegeneratorPress : MonoBehaviour
 
     void Update()
     {
-        Vector3 tPos = transform.position;
-
         // Destroys the pair once it is 15 units behind the camera.
-        if (tPos.x < cam.position.x - 15)
+        if (transform.position.x < cam.position.x - 15)
         {
             Destroy(gameObject);
         }

@@ -11,10 +11,8 @@ public class DegeneratorTunnel : MonoBehaviour
 
     void Update()
     {
-        Vector3 tPos = transform.position;
-
         // Tunnel pieces are 30 long, so they are removed a full piece behind the camera.
-        if (tPos.x < cam.position.x - 30)
+        if (transform.position.x < cam.position.x - 30)
         {
             Destroy(gameObject);
         }

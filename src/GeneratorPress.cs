@@ -9,10 +9,8 @@ public class GeneratorPress : MonoBehaviour
     float spawnPoint = 5f;
     void Update()
     {
-        Vector3 tPos = transform.position;
-
         // Keeps presses spawned 20 units ahead; first spawn at x 8.5, then every 3.5.
-        if (tPos.x < cam.position.x + 20f)
+        if (transform.position.x < cam.position.x + 20f)
         {
             spawnPoint += 3.5f;
             Instantiate(press, Vector2.right * spawnPoint, Quaternion.identity);

@@ -9,9 +9,7 @@ public class GeneratorTunnel : MonoBehaviour
     float spawnPoint;
     void Update()
     {
-        Vector3 tPos = transform.position;
-
-        if (tPos.x < cam.position.x + 30f)
+        if (transform.position.x < cam.position.x + 30f)
         {
             // First tunnel at x 30, then every 30, staying 30 ahead of the camera.
             spawnPoint += 30f;
