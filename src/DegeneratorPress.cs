@@ -9,7 +9,7 @@ public class DegeneratorPress : MonoBehaviour
     void Start()
     {
         // Gap height is random within ±1.2 at this pillar's x.
-        press.transform.position = new Vector2(transform.position.x, Random.Range(-1.2f, 1.2f));
+        press.position = new Vector2(transform.position.x, Random.Range(-1.2f, 1.2f));
         cam = Camera.main.transform;
     }
 
