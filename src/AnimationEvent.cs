@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// Public methods here are meant to be called as animation events; none are called from the shown
+/// Public methods here are meant to be called as animation events; none are called from other
 /// scripts.
 /// </summary>
 public class AnimationEvent : MonoBehaviour
